@@ -221,7 +221,7 @@ public class BallSwipe : MonoBehaviour
         fences.color = new Color(1f, 1f, 1f, 1f);
 
         // invoke interaction event after winning
-        interactionEvent();
+        interactionEvent.Invoke();
         yield return null;
     }
 

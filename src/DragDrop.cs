@@ -79,7 +79,7 @@ public class DragDrop : MonoBehaviour
             canDrag = false;
             if (_eventAfterWin != null)
             {
-                _eventAfterWin();
+                _eventAfterWin.Invoke();
             }
             Debug.Log("Event happens");
             if (destroyAfterInterval)
@@ -119,7 +119,7 @@ public class DragDrop : MonoBehaviour
         {
             if (_eventAfterWin != null)
             {
-                _eventAfterWin();
+                _eventAfterWin.Invoke();
             }
             Debug.Log("Event happens");
         }
