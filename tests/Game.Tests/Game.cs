@@ -11,8 +11,42 @@ static class Game
 {
     public static string NewDataPath() => Directory.CreateTempSubdirectory("game-tests-").FullName;
 
+    /// <summary>Runs the host on the commands with a save folder of its own (or the one given) and
+    /// returns what it printed.</summary>
+    public static string Play(string commands, string dataPath = null)
+    {
+        Application.persistentDataPath = dataPath ?? NewDataPath();
+        StringWriter output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            Program.Run(new StringReader(commands));
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     /// <summary>An object of the loaded scene by name, inactive ones included.</summary>
     public static GameObject Find(string name) => Engine.Objects.First(o => o.name == name);
 
     public static T Get<T>(string name) => Find(name).GetComponent<T>();
+}
+
+static class Saved
+{
+    /// <summary>A save folder whose settings have sound (or music) turned off.</summary>
+    public static string SettingsOff(bool sound = true, bool music = false)
+    {
+        Application.persistentDataPath = Game.NewDataPath();
+        PlayerConfigManager.Initialize();
+        if (sound)
+            PlayerConfigManager.ToggleSounds();
+        if (music)
+            PlayerConfigManager.ToggleMusic();
+        return Application.persistentDataPath;
+    }
 }
