@@ -27,6 +27,16 @@ public static class Program
 
     public static void Run(TextReader commands)
     {
+        Start();
+        string line;
+        while (!Application.quitRequested && (line = commands.ReadLine()) != null && Execute(line))
+        {
+        }
+    }
+
+    /// <summary>A new start: the player loads build index 0.</summary>
+    public static void Start()
+    {
         Directory.CreateDirectory(Application.persistentDataPath);
         Application.quitRequested = false;
         held = false;
@@ -34,19 +44,20 @@ public static class Program
         Scenes.Register();
         SceneManager.LoadScene(0);
         Engine.Frame();
-        string line;
-        while (!Application.quitRequested && (line = commands.ReadLine()) != null)
+    }
+
+    /// <summary>One command line; false when it ends the run.</summary>
+    public static bool Execute(string line)
+    {
+        string[] words = line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        try
         {
-            string[] words = line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            try
-            {
-                if (words.Length > 0 && !Command(words))
-                    return;
-            }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
-            {
-                Console.WriteLine("? " + line);
-            }
+            return words.Length == 0 || Command(words);
+        }
+        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+        {
+            Console.WriteLine("? " + line);
+            return true;
         }
     }
 

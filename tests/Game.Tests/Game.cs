@@ -16,18 +16,27 @@ static class Game
     public static string Play(string commands, string dataPath = null)
     {
         Application.persistentDataPath = dataPath ?? NewDataPath();
+        return Printed(() => Program.Run(new StringReader(commands)));
+    }
+
+    /// <summary>Goes on with the commands in the running game, without a new start.</summary>
+    public static string Continue(string commands) =>
+        Printed(() => Array.ForEach(commands.Split('\n'), line => Program.Execute(line)));
+
+    static string Printed(Action run)
+    {
         StringWriter output = new StringWriter();
         TextWriter console = Console.Out;
         Console.SetOut(output);
         try
         {
-            Program.Run(new StringReader(commands));
+            run();
         }
         finally
         {
             Console.SetOut(console);
         }
-        return output.ToString();
+        return output.ToString().Replace("\r", "");
     }
 
     /// <summary>An object of the loaded scene by name, inactive ones included.</summary>

@@ -16,7 +16,7 @@ public class IntroTests
         Assert.Contains("play windowOpen volume 1", output);
         Assert.Contains("play fusa volume 1", output);
         Assert.Contains("Cat active (6.00, -6.00, 0.00)", output);
-        Assert.EndsWith("scene 2 BusStop\n", output.Replace("\r", ""));
+        Assert.EndsWith("scene 2 BusStop\n", output);
     }
 
     [Fact]
