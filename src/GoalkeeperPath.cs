@@ -107,9 +107,7 @@ public class GoalkeeperPath : MonoBehaviour
         {
             StopCoroutine(stopForAWhileCoroutine);
         }
-        // The direction passed to DiveCoroutine is Vector3.right, so the parameter of Dive is not
-        // used.
-        divingCoroutine = DiveCoroutine(Vector3.right);
+        divingCoroutine = DiveCoroutine(ballDirection);
         // StartCoroutine throws on an inactive object, so the dive is skipped there.
         if (gameObject.activeInHierarchy)
         {
