@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Once interactionFinished is true, the event is invoked on every frame, not just once.
+/// Once every collected flier is placed, interactionFinished turns true and the event is invoked once.
 /// </summary>
 public class returnCameraToNormal : MonoBehaviour {
     [Header("Call other event(s)")]
@@ -17,8 +17,9 @@ public class returnCameraToNormal : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (interactionFinished == true)
+        if (interactionFinished == false && System.Array.TrueForAll(fliers, flier => flier.isPlaced))
         {
+            interactionFinished = true;
             print("corkBoard intraction over");
             if (_eventAfterWin != null)
                 _eventAfterWin.Invoke();

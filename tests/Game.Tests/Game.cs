@@ -40,7 +40,7 @@ static class Game
     }
 
     /// <summary>An object of the loaded scene by name, inactive ones included.</summary>
-    public static GameObject Find(string name) => Engine.Objects.First(o => o.name == name);
+    public static GameObject Find(string name) => Engine.Objects.FirstOrDefault(o => o.name == name);
 
     public static T Get<T>(string name) => Find(name).GetComponent<T>();
 }
