@@ -71,6 +71,10 @@ public class ChoosePhotoManager : MonoBehaviour {
         SoundManager.PlaySound(Constants.TAP_SOUND_FX);
         chooseBackgroundPanel.SetActive(false);
         choosePhotosPanel.SetActive(false);
+        // The picked photos, in order, are the ones GameManager keeps for the final statue.
+        foreach(Sprite sprite in chosenSprites){
+            GameManager.SetSprite(sprite);
+        }
         SetupExhibition();
     }
 
@@ -107,6 +111,7 @@ public class ChoosePhotoManager : MonoBehaviour {
 
     public void ExitGame() {
         SoundManager.PlaySound(Constants.TAP_SOUND_FX);
+        Application.Quit();
     }
 
     public void Continue() {
