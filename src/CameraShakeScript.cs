@@ -7,15 +7,21 @@ public class CameraShakeScript : MonoBehaviour {
     Vector3 cameraInitialPosition;
 
     /// <summary>
-    /// Stores the camera position before shaking, then calls Update every 0.005 s on top of Unity's
-    /// per-frame Update. Nothing here cancels the repeat or restores the stored position.
+    /// Stores the camera position before shaking, then calls Shake every 0.005 s; after shakeTime
+    /// the repeat is cancelled and the camera goes back to the stored position.
     /// </summary>
     public void ShakeIt(){
         cameraInitialPosition = mainCamera.transform.position;
-        InvokeRepeating("Update", 0, 0.005f);
+        InvokeRepeating("Shake", 0, 0.005f);
+        Invoke("StopShaking", shakeTime);
     }
 
-    void Update() {
+    void StopShaking() {
+        CancelInvoke("Shake");
+        mainCamera.transform.position = cameraInitialPosition;
+    }
+
+    void Shake() {
         // Offset is uniform in [-shakeMagnitude, +shakeMagnitude]; e.g. Random.value 0.75 with
         // magnitude 0.005 gives +0.0025.
         float x = Random.value * shakeMagnitude * 2 - shakeMagnitude;

@@ -177,7 +177,7 @@ public class GUIManager : MonoBehaviour {
 
     /// <summary>
     /// Fades the photo out and waits 2 s, then plays the cat sound. The cat animation is skipped on
-    /// the find-cat scene.
+    /// the find-cat scene. Then the map loads.
     /// </summary>
     IEnumerator ConfirmLevelCompletedCoroutine() {
         SoundManager.PlaySound(Constants.TAP_SOUND_FX);
@@ -186,9 +186,10 @@ public class GUIManager : MonoBehaviour {
         SoundManager.PlaySound(Constants.MIAO_SOUND_FX);
         if ( SceneManager.GetActiveScene().name != "_FindCat" ) {
             catAnimation.SetActive(true);
-            // The wait has nothing after it, so it delays nothing.
+            // Leaves the cat animation its time before the map loads.
             yield return new WaitForSeconds(4);
         }
+        SceneManager.LoadScene(Constants.MAP_SCENE_INDEX);
     }
 
 }

@@ -40,8 +40,9 @@ public class LevelManager : MonoBehaviour {
             obj.SetActive(true);
         }
 
-        // The waits after the objects are enabled, 4 s plus 2 s, have no visible effect here.
+        // The level's photo fades in 4 s after the objects are enabled.
         yield return new WaitForSeconds(4f);
+        FindObjectOfType<GUIManager>().ShowPhoto(photo);
 
         yield return new WaitForSeconds(2f);
 
