@@ -78,6 +78,10 @@ public class FootballManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // While the options menu is open no taps are handled, as in the other scenes.
+        if (pause)
+            return;
+
         // Until the booth opens, only a tap on the booth is checked; the exit check below runs
         // every frame regardless.
         if (!phoneCabinOpened) 

@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class OptionsTests
+{
+    static float Volume(string name, int source = 0) => Game.Find(name).GetComponents<AudioSource>()[source].volume;
+
+    [Fact]
+    public void SettingsChangedInTheOptionsAreSavedAndKeptByANewStart()
+    {
+        string dataPath = Game.NewDataPath();
+        Game.Play("load 1\nwait 0.6\nclick OptionsButton\nclick SoundButton", dataPath);
+        Assert.Equal("soundOff", Game.Get<Image>("SoundButton").sprite.name);
+        Assert.Equal(0, Volume("TapFx"));
+        Assert.Equal(0, Volume("IntroManager", 1));
+
+        Game.Continue("click SoundButton");
+        Assert.Equal(1, Volume("IntroManager", 1));
+
+        Game.Continue("click SoundButton\nclick MusicButton");
+        Assert.Equal(0, Volume("IntroManager"));
+        Assert.Equal("musicOff", Game.Get<Image>("MusicButton").sprite.name);
+        string output = Game.Continue("click BackToTitleButton\nwait 1");
+        Assert.EndsWith("scene 0 00_TitleScreen\n", output);
+
+        output = Game.Play("wait 7", dataPath);
+        Assert.DoesNotContain("play", output);
+        Assert.Contains("scene 1 0_Intro", output);
+    }
+
+    [Fact]
+    public void TapsAreIgnoredWhileThePanelIsOpenAndWorkAgainAfterItCloses()
+    {
+        Game.Play("load 5\nwait 0.6\nclick OptionsButton\ntap 7 -3\nclick CloseButton\nwait 0.5");
+        Assert.Equal("PhoneCabin", Game.Get<SpriteRenderer>("PhoneCabin").sprite.name);
+        Assert.InRange(Game.Find("MusicButton").transform.localScale.x, 0.1f, 0.9f);
+        Assert.True(Game.Find("OptionsPanel").activeSelf);
+
+        Game.Continue("wait 0.6\ntap 7 -3");
+        Assert.False(Game.Find("OptionsPanel").activeSelf);
+        Assert.True(Game.Find("OptionsButton").activeSelf);
+        Assert.InRange(Game.Find("SoundButton").transform.localScale.x, 0, 0.05f);
+        Assert.Equal("phoneCabinOpen", Game.Get<SpriteRenderer>("PhoneCabin").sprite.name);
+    }
+}
