@@ -76,11 +76,16 @@ public static partial class Scenes
         station.transitionPanel = TransitionPanel();
     }
 
+    static PanAndZoom PanningCamera()
+    {
+        GameObject camera = MainCamera().gameObject;
+        camera.AddComponent<Pan>();
+        return camera.AddComponent<PanAndZoom>();
+    }
+
     static void FootballCamp()
     {
-        Camera camera = MainCamera();
-        camera.gameObject.AddComponent<Pan>();
-        PanAndZoom panAndZoom = camera.gameObject.AddComponent<PanAndZoom>();
+        PanAndZoom panAndZoom = PanningCamera();
 
         GameObject managerObject = Obj("FootballManager");
         Audio(managerObject, "footballMusic", 60);
@@ -142,9 +147,7 @@ public static partial class Scenes
 
     static void WinterGarden()
     {
-        Camera camera = MainCamera();
-        camera.gameObject.AddComponent<Pan>();
-        PanAndZoom panAndZoom = camera.gameObject.AddComponent<PanAndZoom>();
+        PanAndZoom panAndZoom = PanningCamera();
 
         GameObject managerObject = Obj("WinterGardenGameManager");
         Audio(managerObject, "winterGardenMusic", 60);

@@ -29,9 +29,9 @@ public static class Program
     {
         Start();
         string line;
-        while (!Application.quitRequested && (line = commands.ReadLine()) != null && Execute(line))
-        {
-        }
+        while (!Application.quitRequested && (line = commands.ReadLine()) != null)
+            if (!Execute(line))
+                return;
     }
 
     /// <summary>A new start: the player loads build index 0.</summary>

@@ -70,7 +70,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
@@ -98,7 +97,7 @@ namespace UnityEngine.SceneManagement
                 Debug.LogError("Scene with build index " + index + " couldn't be loaded");
                 return;
             }
-            active = new Scene { name = scene.name, buildIndex = index };
+            active = new Scene { name = scene.name };
             Engine.Load(scene.build, "scene " + index + " " + scene.name);
         }
     }
