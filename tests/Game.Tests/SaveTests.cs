@@ -31,19 +31,22 @@ public class SaveTests
     }
 
     [Fact]
-    public void PlayerConfigFileWithAnotherMarkerGivesTheDefaults()
+    public void PlayerConfigFileWithAnotherMarkerOrCutShortGivesTheDefaults()
     {
-        using (BinaryWriter writer = new BinaryWriter(File.Create(SaveFile("PlayerConfigData.bat"))))
+        foreach (string marker in new[] { "SomethingElse", "PlayerConfigData" })
         {
-            writer.Write("SomethingElse");
-            writer.Write(false);
-            writer.Write(false);
-            writer.Write(false);
+            using (BinaryWriter writer = new BinaryWriter(File.Create(SaveFile("PlayerConfigData.bat"))))
+            {
+                writer.Write(marker);
+                writer.Write(false);
+                if (marker != "PlayerConfigData")
+                    writer.Write(false);
+            }
+
+            PlayerConfigData data = PlayerConfigManager.Load();
+
+            Assert.True(data.isMusicOn && data.isSoundOn && data.isVibrationOn);
         }
-
-        PlayerConfigData data = PlayerConfigManager.Load();
-
-        Assert.True(data.isMusicOn && data.isSoundOn && data.isVibrationOn);
     }
 
     [Fact]

@@ -42,6 +42,16 @@ public class WinterGardenTests
     }
 
     [Fact]
+    public void ScratchingTakesTheCoverAwayOnlyAtEightyPercent()
+    {
+        Game.Play("load 6\nwait 0.6\ntap -5 -1\nwait 1.2\ndown -6.4 2.3\nmove -3.6 2.3\nmove -3.6 2.9\nmove -6.4 2.9\nmove -6.4 3.7\nup");
+        Assert.True(Game.Find("PaintingCover"));
+
+        Game.Continue("down -6.4 3.5\nmove -3.6 3.5\nup\nwait 0.1");
+        Assert.False(Game.Find("PaintingCover"));
+    }
+
+    [Fact]
     public void CorkboardEventFiresOnceWhenBothFliersArePlaced()
     {
         string output = Game.Play("load 6\ndown 0 0\nmove 3 0\nup\ndown -1 3.5\nmove -1 1.5\nup\nwait 0.5\nshow Main Camera");
