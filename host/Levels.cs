@@ -89,8 +89,8 @@ public static partial class Scenes
 
         GameObject managerObject = Obj("FootballManager");
         Audio(managerObject, "footballMusic", 60);
-        Audio(managerObject, null);
-        Audio(managerObject, "tap");
+        Audio(managerObject, null, volume: 0);
+        Audio(managerObject, "tap", volume: 0);
         FootballManager manager = managerObject.AddComponent<FootballManager>();
         OptionsUI(manager);
         manager.cameraFinalPosition = Point("CameraFinalPosition", 0, 0);
@@ -151,7 +151,7 @@ public static partial class Scenes
 
         GameObject managerObject = Obj("WinterGardenGameManager");
         Audio(managerObject, "winterGardenMusic", 60);
-        Audio(managerObject, null);
+        Audio(managerObject, null, volume: 0);
         WinterGardenGameManager manager = managerObject.AddComponent<WinterGardenGameManager>();
         OptionsUI(manager);
         manager.cameraPainterPosition = Point("CameraPainterPosition", -5, 2);

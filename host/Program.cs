@@ -21,7 +21,8 @@ public static class Program
 
     public static void Main()
     {
-        Application.persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game");
+        Application.persistentDataPath = Path.Combine(Environment.GetFolderPath(
+            Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Game");
         Run(Console.In);
     }
 

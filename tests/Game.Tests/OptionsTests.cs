@@ -27,6 +27,11 @@ public class OptionsTests
         output = Game.Play("wait 7", dataPath);
         Assert.DoesNotContain("play", output);
         Assert.Contains("scene 1 0_Intro", output);
+        output = Game.Continue("tap 0 0\nwait 1.6\ndown 0 -6\nwait 3.1\nmove 0.5 -6\nup\nclick OptionsButton\n" +
+            "load 2\nwait 8.6\ntap 3 -1\nload 5\nwait 0.6\nclick OptionsButton\nload 6\nwait 0.6\nclick OptionsButton");
+        Assert.Contains("play windowOpen volume 0\nplay fusa volume 0\nplay tap volume 0\n", output);
+        Assert.Equal(4, output.Split("play tap volume 0").Length - 1);
+        Assert.DoesNotContain("volume 1", output);
     }
 
     [Fact]
