@@ -71,9 +71,9 @@ public class DragDrop : MonoBehaviour
 
     void OnMouseUp()
     {
-        // Win handling runs before the snap below. With destroyAfterInterval the object is
-        // destroyed interval seconds later, 2 by default.
-        if (correctPos && !canMoveFreely)
+        // Win handling runs before the snap below, once until MakeDraggable is called. With
+        // destroyAfterInterval the object is destroyed interval seconds later, 2 by default.
+        if (correctPos && !canMoveFreely && canDrag)
         {
             // Locks the object in place until MakeDraggable is called.
             canDrag = false;
@@ -127,8 +127,7 @@ public class DragDrop : MonoBehaviour
     void OnTriggerEnter2D(Collider2D collision)
     {
         print(collision.gameObject);
-        // The tagged object entered becomes the snap target. correctPos is not cleared when
-        // leaving it.
+        // The tagged object entered becomes the snap target; leaving it clears correctPos.
         if (dragTo && collision.gameObject.CompareTag(correctTag))
         {
 
@@ -147,6 +146,10 @@ public class DragDrop : MonoBehaviour
             {
                 correctPos = true;
             }
+        }
+        else if (collision.gameObject == correctPositionObj)
+        {
+            correctPos = false;
         }
 
     }

@@ -92,8 +92,8 @@ public class DragDropBandage : MonoBehaviour
         if (hasCross && manager.waitForBandage)
         {
             // A correct drop locks further dragging until MakeDraggable is called, then fires the
-            // follow-up event.
-            if (correctPos && !canMoveFreely)
+            // follow-up event once.
+            if (correctPos && !canMoveFreely && canDrag)
             {
                 canDrag = false;
 
@@ -152,7 +152,7 @@ public class DragDropBandage : MonoBehaviour
     {
         if (hasCross && dragTo && manager.waitForBandage)
         {
-            if (collision.gameObject == correctPositionObj)
+            if (collision.gameObject == correctPositionObj || collision.gameObject.CompareTag(correctTag))
             {
                 correctPositionObj = collision.gameObject;
                 correctPos = true;
@@ -169,6 +169,11 @@ public class DragDropBandage : MonoBehaviour
             {
                 correctPos = true;
             }
+        }
+        // Leaving the target again takes the correct position back.
+        else if (dragTo && collision.gameObject == correctPositionObj)
+        {
+            correctPos = false;
         }
     }
 

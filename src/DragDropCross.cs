@@ -140,7 +140,7 @@ public class DragDropCross : MonoBehaviour
     {
         if (!isAssigned && manager.waitForCross && dragTo)
         {
-            if (collision.gameObject == correctPositionObj)
+            if (collision.gameObject == correctPositionObj || collision.gameObject.CompareTag(correctTag))
             {
                 correctPositionObj = collision.gameObject;
                 correctPos = true;
@@ -156,6 +156,11 @@ public class DragDropCross : MonoBehaviour
             {
                 correctPos = true;
             }
+        }
+        // Leaving the target again takes the correct position back.
+        else if (dragTo && collision.gameObject == correctPositionObj)
+        {
+            correctPos = false;
         }
     }
 

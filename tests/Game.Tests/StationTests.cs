@@ -39,4 +39,17 @@ public class StationTests
         Assert.Equal(new Vector3(-2, 3, 0), Game.Find("Band1").transform.position);
         Assert.True(Game.Get<MiniGameBandeManager>("MiniGameBandeManager").waitForBandage);
     }
+
+    [Fact]
+    public void ADropThatPassedOverTheTargetAndLeftItGoesBack()
+    {
+        Game.Play("load 4\nwait 1\ndown -7 -4\nmove -6 3\nmove -3 0\nup\n"
+            + "down 5 -3\nmove 7 3\nmove 4 0\nup");
+        Assert.Equal(new Vector3(-7, -4, 0), Game.Find("Cross1").transform.position);
+        Assert.Equal(new Vector3(5, -3, 0), Game.Find("Suitcase").transform.position);
+        Assert.Equal(0, Game.Get<TrainStationManager>("TrainStationManager").eventsCompleted);
+
+        Game.Continue("down -7 -4\nmove -6 3\nup\nwait 0.2\ndown -2 3\nmove -2 -1\nmove 3 1\nup\nwait 1.1");
+        Assert.Equal(new Vector3(-2, 3, 0), Game.Find("Band1").transform.position);
+    }
 }
