@@ -195,13 +195,14 @@ public class AnimatedEntry : MonoBehaviour
         if (animateScale)
             transform.localScale = scaleTo;
 
-        // Elapsed scaled time in seconds is used directly as the curve input, so the reverse
-        // always runs until about 1 s regardless of the curve. dur is never read.
-        float time = Time.time, perc = 0, _time = Time.time, dur = posCurveEnd.length;
+        // Real-time deltas, as in Animation, so the reverse also runs while paused and takes
+        // effectTimeBack seconds.
+        float time = 0, perc = 0, lastTime = Time.realtimeSinceStartup;
         do
         {
-            _time =  Time.time;
-            perc = _time - time;
+            time += Time.realtimeSinceStartup - lastTime;
+            lastTime = Time.realtimeSinceStartup;
+            perc = Mathf.Clamp01(time / effectTimeBack);
 
             Vector3 currentScale = Vector3.LerpUnclamped(scaleFrom, scaleTo, scaleCurveEnd.Evaluate(perc));
             Vector3 currentPos = Vector3.LerpUnclamped(moveFrom, moveTo, posCurveEnd.Evaluate(perc));

@@ -60,10 +60,13 @@ public class FootballManager : MonoBehaviour
 
     public void RubbishAdded(){
         rubbishAdded++;
-        // Fires only on the exact count and only if the booth is already open; if the booth opens
-        // later, the tap handler enables the collider instead.
-        if(rubbishAdded == Constants.RUBBISH_TO_ADD && phoneCabinOpened)
+        // Fires only on the exact count and only if the booth is already open: the ball goes to
+        // the second position, ready to kick; if the booth opens later, the tap handler does it.
+        if(rubbishAdded == Constants.RUBBISH_TO_ADD && phoneCabinOpened){
+            ball.transform.position = ballPosition_1.position;
             ball.GetComponent<CircleCollider2D>().enabled = true;
+            ballTutorial.enabled = true;
+        }
     }
 
     public void GoalDone() {
@@ -220,9 +223,12 @@ public class FootballManager : MonoBehaviour
     {
         tapFxAudioSource.Play();
         PlayerConfigManager.ToggleMusic();
+        // Music that was off at the start has not been played yet.
         if (PlayerConfigManager.IsMusicOn())
         {
             backgroundAudioSource.volume = 1.0f;
+            if (!backgroundAudioSource.isPlaying)
+                backgroundAudioSource.Play();
         }
         else
         {

@@ -34,6 +34,7 @@ public class IntroManager : MonoBehaviour
 
     public bool petting;
     float pettingStartTime;
+    IEnumerator pettingCheckCoroutine;
     Vector2 lastPettingPosition;
 
     public bool dragging;
@@ -394,6 +395,8 @@ public class IntroManager : MonoBehaviour
                     gameState = GameState.Transition;
 
                     catAnimator.SetBool("fusa", false);
+                    petting = false;
+                    soundFxAudioSource.Stop();
 
                     CatJump();
                     StartCoroutine(ZoomOut());
@@ -430,7 +433,12 @@ public class IntroManager : MonoBehaviour
                     pettingStartTime = Time.time;
                     lastPettingPosition = clickPosition;
 
-                    StartCoroutine(PettingCheck());
+                    // A click soon after a release would otherwise leave the old check running
+                    // beside the new one.
+                    if(pettingCheckCoroutine != null)
+                        StopCoroutine(pettingCheckCoroutine);
+                    pettingCheckCoroutine = PettingCheck();
+                    StartCoroutine(pettingCheckCoroutine);
                 }
             } 
 
@@ -743,8 +751,13 @@ public class IntroManager : MonoBehaviour
         tapFxAudioSource.Play();
         PlayerConfigManager.ToggleMusic();
 
+        // Music that was off at the start has not been played yet.
         if(PlayerConfigManager.IsMusicOn())
+        {
             backgroundAudioSource.volume = 1.0f;
+            if(!backgroundAudioSource.isPlaying)
+                backgroundAudioSource.Play();
+        }
 
         else
             backgroundAudioSource.volume = 0.0f;

@@ -456,8 +456,13 @@ public class WinterGardenGameManager : MonoBehaviour
     {
         tapFxAudioSource.Play();
         PlayerConfigManager.ToggleMusic();
+        // Music that was off at the start has not been played yet.
         if (PlayerConfigManager.IsMusicOn())
+        {
             backgroundAudioSource.volume = 1f;
+            if (!backgroundAudioSource.isPlaying)
+                backgroundAudioSource.Play();
+        }
         else
             backgroundAudioSource.volume = 0f;
     }

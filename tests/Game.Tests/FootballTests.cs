@@ -48,7 +48,7 @@ public class FootballTests
     }
 
     [Fact]
-    public void BoothFirstTheBallWaitsAtItsFirstPlaceUntilTheThirdRubbishLands()
+    public void BoothFirstTheBallWaitsAtItsFirstPlaceUntilTheThirdRubbishLandsThenGoesToTheSpot()
     {
         Game.Play("load 5\ntap 7 -3\n" + TwoRubbish);
         Assert.Equal(new Vector3(-3, -3, 0), Game.Find("Ball").transform.position);
@@ -56,5 +56,7 @@ public class FootballTests
 
         Game.Continue(ThirdRubbish);
         Assert.True(Game.Get<CircleCollider2D>("Ball").enabled);
+        Assert.Equal(new Vector3(0, -3, 0), Game.Find("Ball").transform.position);
+        Assert.True(Game.Find("SwipeHint").activeSelf);
     }
 }

@@ -37,9 +37,12 @@ public class OptionsTests
     [Fact]
     public void TapsAreIgnoredWhileThePanelIsOpenAndWorkAgainAfterItCloses()
     {
-        Game.Play("load 5\nwait 0.6\nclick OptionsButton\ntap 7 -3\nclick CloseButton\nwait 0.5");
+        Game.Play("load 5\nwait 0.6\nclick OptionsButton\ntap 7 -3\nwait 1.1");
+        Game.Get<AnimatedEntry>("SoundButton").effectTimeBack = 0.4f;
+        Game.Continue("click CloseButton\nwait 0.5");
         Assert.Equal("PhoneCabin", Game.Get<SpriteRenderer>("PhoneCabin").sprite.name);
         Assert.InRange(Game.Find("MusicButton").transform.localScale.x, 0.1f, 0.9f);
+        Assert.Equal(Vector3.zero, Game.Find("SoundButton").transform.localScale);
         Assert.True(Game.Find("OptionsPanel").activeSelf);
 
         Game.Continue("wait 0.6\ntap 7 -3");
@@ -47,5 +50,16 @@ public class OptionsTests
         Assert.True(Game.Find("OptionsButton").activeSelf);
         Assert.InRange(Game.Find("SoundButton").transform.localScale.x, 0, 0.05f);
         Assert.Equal("phoneCabinOpen", Game.Get<SpriteRenderer>("PhoneCabin").sprite.name);
+    }
+
+    [Fact]
+    public void MusicOffAtTheStartPlaysOnceItIsTurnedOnInEachScene()
+    {
+        string output = Game.Play("", Saved.SettingsOff(sound: false, music: true));
+        foreach (string scene in new[] { "1", "5", "6" })
+            output += Game.Continue($"load {scene}\nwait 0.6\nclick OptionsButton\nclick MusicButton\nclick MusicButton\nclick MusicButton\nclick MusicButton");
+
+        foreach (string music in new[] { "introMusic", "footballMusic", "winterGardenMusic" })
+            Assert.Single(output.Split('\n'), line => line == $"play {music} volume 1");
     }
 }
