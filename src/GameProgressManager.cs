@@ -55,6 +55,8 @@ public static class GameProgressManager {
                 }
             } catch (IOException){
                 d = new GameProgressData();
+            } catch (System.FormatException){
+                d = new GameProgressData();
             }
             file.Close();
         }

@@ -61,8 +61,8 @@ public class MiniGameBandeManager : MonoBehaviour
         while (duration > time)
         {
             var step = Time.deltaTime;
-            // The value ramps from 0 toward 1 over the duration. For example, with a duration of
-            // 2, after 1 second the value is 0.5.
+            // The value ramps from 0 toward 1 over the duration, and is set to 1 after it. For
+            // example, with a duration of 2, after 1 second the value is 0.5.
             var value = time / duration;
 
             SetGreyscale(value);
@@ -71,6 +71,8 @@ public class MiniGameBandeManager : MonoBehaviour
 
             yield return null;
         }
+
+        SetGreyscale(1f);
     }
 
     public void SetGreyscale(float amount = 1f)

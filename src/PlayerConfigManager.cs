@@ -46,6 +46,8 @@ public static class PlayerConfigManager {
                 }
             } catch (IOException){
                 d = new PlayerConfigData();
+            } catch (System.FormatException){
+                d = new PlayerConfigData();
             }
             file.Close();
         }
