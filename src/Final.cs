@@ -35,7 +35,7 @@ public class Final : MonoBehaviour
         right.sprite = GetSprite(0);  // right
         left.sprite = GetSprite(1);   // left
         center.sprite = GetSprite(2); // center
-        StartCoroutine(ch());
+        StartCoroutine(FadeIn());
     }
 
     // Update is called once per frame
@@ -58,8 +58,8 @@ public class Final : MonoBehaviour
                 // Applying transition, next scenario
 
                 done = true;
-                // done stops later clicks from closing panels or starting ci again.
-                StartCoroutine(ci());
+                // done stops later clicks from closing panels or starting the fade again.
+                StartCoroutine(FadeOutToMainMenu());
             }
 
         }
@@ -174,7 +174,7 @@ public class Final : MonoBehaviour
     /// <summary>
     /// Fade-in: alpha goes from 1.0 to 0.0 in 11 steps of 0.05 s.
     /// </summary>
-    IEnumerator ch()
+    IEnumerator FadeIn()
     {
         Color aux = transitionPanel.color;
         for (int i = 10; i >= 0; i--)
@@ -186,7 +186,7 @@ public class Final : MonoBehaviour
     /// <summary>
     /// Fades to opaque, then loads the main scene.
     /// </summary>
-    IEnumerator ci()
+    IEnumerator FadeOutToMainMenu()
     {
         Color aux = transitionPanel.color;
         for (int i = 0; i <= 10; i++)
