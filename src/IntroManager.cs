@@ -137,7 +137,7 @@ public class IntroManager : MonoBehaviour
             Vector2 touchPosition = Input.touches[0].position;
             // A zero-length direction makes this a point test: it returns whichever 2D collider
             // lies under the screen point.
-            RaycastHit2D hit = Physics2D.Raycast((Vector2) Camera.main.ScreenToWorldPoint(touchPosition), Vector2.zero);
+            RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touchPosition), Vector2.zero);
 
             if(hit.collider != null)
             {
@@ -167,7 +167,7 @@ public class IntroManager : MonoBehaviour
                 firstInteraction.gameObject.SetActive(false);
 
                 Vector2 clickPosition = Input.mousePosition;
-                RaycastHit2D hit = Physics2D.Raycast((Vector2) Camera.main.ScreenToWorldPoint(clickPosition), Vector2.zero);
+                RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(clickPosition), Vector2.zero);
 
                 if(hit.collider != null)
                 {
@@ -370,7 +370,7 @@ public class IntroManager : MonoBehaviour
 
             if(touch.phase == TouchPhase.Began)
             {
-                RaycastHit2D hit = Physics2D.Raycast((Vector2) Camera.main.ScreenToWorldPoint(touchPosition), Vector2.zero);
+                RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touchPosition), Vector2.zero);
 
                 if(hit.collider != null)
                 {
@@ -419,7 +419,7 @@ public class IntroManager : MonoBehaviour
             if(Input.GetMouseButtonDown(0))
             {
                 Vector2 clickPosition = Input.mousePosition;
-                RaycastHit2D hit = Physics2D.Raycast((Vector2) Camera.main.ScreenToWorldPoint(clickPosition), Vector2.zero);
+                RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(clickPosition), Vector2.zero);
                 
                 if(hit.collider != null)
                 {
@@ -444,8 +444,7 @@ public class IntroManager : MonoBehaviour
 
             else if(Input.GetMouseButton(0))
             {
-                Vector2 clickPosition = Input.mousePosition;
-                RaycastHit2D hit = Physics2D.Raycast((Vector2) Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+                RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
 
                 if(hit.collider == null)
                 {
@@ -528,8 +527,8 @@ public class IntroManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Public with no caller shown here, so it is expected from outside, such as an animation event
-    /// at the end of a jump. It re-enables panning and hands control to dragging.
+    /// Called by Cat at the end of a jump animation. It re-enables panning and hands control to
+    /// dragging.
     /// </summary>
     public void CatEndJump()
     {
@@ -576,7 +575,7 @@ public class IntroManager : MonoBehaviour
         {
             Touch touch = Input.GetTouch(0);
             Vector2 touchPosition = touch.position;
-            RaycastHit2D hit = Physics2D.Raycast((Vector2) Camera.main.ScreenToWorldPoint(touchPosition), Vector2.zero);
+            RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touchPosition), Vector2.zero);
 
             if(touch.phase == TouchPhase.Began)
             {
@@ -591,8 +590,7 @@ public class IntroManager : MonoBehaviour
 
                         dragging = true;
                         lastDragPosition = touchPosition;
-                        // The touch path sets z to -1 and the mouse path sets 0. Neither is read
-                        // in the code shown.
+                        // The touch path sets z to -1 and the mouse path sets 0. Neither is read.
                         dragBaseOffset.z = -1;
 
                         catAnimator.SetBool("grab", true);
@@ -643,7 +641,7 @@ public class IntroManager : MonoBehaviour
             if(Input.GetMouseButtonDown(0))
             {
                 Vector2 clickPosition = Input.mousePosition;
-                RaycastHit2D hit = Physics2D.Raycast((Vector2) Camera.main.ScreenToWorldPoint(clickPosition), Vector2.zero);
+                RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(clickPosition), Vector2.zero);
 
                 if(hit.collider != null)
                 {
