@@ -173,7 +173,7 @@ public class BallSwipe : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (!hasWon && collision.gameObject.tag == "Goal" && !isParried)
+        if (!hasWon && collision.gameObject.tag == Constants.GOAL_TAG && !isParried)
         {
             Win();
         }
