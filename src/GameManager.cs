@@ -10,7 +10,7 @@ public class GameManager : MonoBehaviour{
     private Sprite sp_0;
     private Sprite sp_1;
     private Sprite sp_2;
-    private int i = 0;
+    private int nextSpriteSlot = 0;
     private bool[] levels;
     public int levelCompleted = 0;
 
@@ -41,20 +41,20 @@ public class GameManager : MonoBehaviour{
     }
 
     /// <summary>
-    /// Fills slots 0, 1, 2 in call order. From the fourth call on, the sprite is dropped while i
-    /// keeps rising, and ResetProgress does not reset i.
+    /// Fills slots 0, 1, 2 in call order. From the fourth call on, the sprite is dropped while
+    /// nextSpriteSlot keeps rising, and ResetProgress does not reset it.
     /// </summary>
     public static void SetSprite(Sprite sp){
-        if (instance.i == 0){
+        if (instance.nextSpriteSlot == 0){
             instance.sp_0 = sp;
         }
-        if (instance.i == 1){
+        if (instance.nextSpriteSlot == 1){
             instance.sp_1 = sp;
         }
-        if (instance.i == 2) {
+        if (instance.nextSpriteSlot == 2) {
             instance.sp_2 = sp;
         }
-        instance.i++;
+        instance.nextSpriteSlot++;
     }
 
     /// <summary>
