@@ -60,14 +60,11 @@ public class MiniGameBandeManager : MonoBehaviour
 
         while (duration > time)
         {
-            var step = Time.deltaTime;
             // The value ramps from 0 toward 1 over the duration, and is set to 1 after it. For
             // example, with a duration of 2, after 1 second the value is 0.5.
-            var value = time / duration;
+            SetGreyscale(time / duration);
 
-            SetGreyscale(value);
-
-            time += step;
+            time += Time.deltaTime;
 
             yield return null;
         }
